@@ -559,17 +559,6 @@ public sealed class AutoPilotIndicatorForm : Form
             }
             else if (FARNight)
             {
-                if (AB6_status.Value == 1)
-                {
-                    AB6_status.Value = 0;
-                }
-                else
-                {
-                    AB6_status.Value = 1;
-                }
-            }
-            else if (ILSNight)
-            {
                 if (AB5_status.Value == 1)
                 {
                     AB5_status.Value = 0;
@@ -577,6 +566,17 @@ public sealed class AutoPilotIndicatorForm : Form
                 else
                 {
                     AB5_status.Value = 1;
+                }
+            }
+            else if (ILSNight)
+            {
+                if (AB6_status.Value == 1)
+                {
+                    AB6_status.Value = 0;
+                }
+                else
+                {
+                    AB6_status.Value = 1;
                 }
             }
         }
