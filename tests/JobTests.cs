@@ -75,7 +75,15 @@ public class JobTests : IDisposable
         target.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(target, args);
 
     void ReadTick() => Call(form, "AutoPilotTimer_Tick", null, EventArgs.Empty);
-    void BlinkTick() => Call(form, "AB_timer_Tick", null, EventArgs.Empty);
+
+    // Lets the 500 ms timer run until it flips the lamp, or a second has passed.
+    void Blink(int id)
+    {
+        double was = Lamp(id);
+        for (DateTime end = DateTime.Now.AddSeconds(1); Lamp(id) == was && DateTime.Now < end; Thread.Sleep(10))
+            Application.DoEvents();
+    }
+
     IndicatorWidget Widget => (IndicatorWidget)form.Controls[0];
     ToolStripItem Item(int index) => Widget.ContextMenuStrip.Items[index];
     double Lamp(int id) => ((Slider)Widget.Instrument.GetObject(StringLookup.cm(id))).Value;
@@ -157,20 +165,22 @@ public class JobTests : IDisposable
     [Fact]
     public void MarkersBlinkTheirOwnLampInOrder()
     {
+        InstrumentSettings.valueReadInterval = 60000;
+        Start();
         Powered();
         Send(new AudioPanelData.Data { OuterMarker = 1 });
         ReadTick();
-        BlinkTick();
+        Blink(AB5);
         Assert.Empty(Lit(AB5, AB6));
-        BlinkTick();
+        Blink(AB5);
         Assert.Equal(new[] { AB5 }, Lit(AB5, AB6));
         Send(new AudioPanelData.Data { MiddleMarker = 1 });
         ReadTick();
-        BlinkTick();
+        Blink(AB6);
         Assert.Empty(Lit(AB5, AB6));
         Send(new AudioPanelData.Data { InnerMarker = 1, OuterMarker = 1 });
         ReadTick();
-        BlinkTick();
+        Blink(AB3);
         Assert.Equal(new[] { AB5 }, Lit(AB3, AB5));
     }
 
