@@ -8,9 +8,9 @@ namespace PerpetuumSoft.Instrumentation.Model
 {
     public class InstrumentObject
     {
-        public string Name;
-        public Rectangle Bounds;
-        public Color Color;
+        internal string Name;
+        internal Rectangle Bounds;
+        internal Color Color;
         internal Instrument Owner;
     }
 
@@ -38,7 +38,7 @@ namespace PerpetuumSoft.Instrumentation.Model
 
     public class Instrument
     {
-        public readonly List<InstrumentObject> Objects = new List<InstrumentObject>();
+        internal readonly List<InstrumentObject> Objects = new List<InstrumentObject>();
         public event EventHandler Changed;
 
         public InstrumentObject GetObject(string name)
