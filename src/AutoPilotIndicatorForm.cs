@@ -117,18 +117,21 @@ public sealed class AutoPilotIndicatorForm : Form
 
     private void AutoPilotIndicatorForm_KeyDown(object sender, KeyEventArgs e)
     {
-        double _Change = 0d;
-        if (e.KeyCode == Keys.Add)
+        if (!LockPosition)
         {
-            _Change = 0.0075;
+            double _Change = 0d;
+            if (e.KeyCode == Keys.Add)
+            {
+                _Change = 0.0075;
+            }
+            else if (e.KeyCode == Keys.Subtract)
+            {
+                _Change = -0.0075;
+            }
+            ScaleFactor += _Change;
+            ResizeWindow(ScaleFactor);
+            SetupGauge();
         }
-        else if (e.KeyCode == Keys.Subtract)
-        {
-            _Change = -0.0075;
-        }
-        ScaleFactor += _Change;
-        ResizeWindow(ScaleFactor);
-        SetupGauge();
     }
 
     /// <summary>
@@ -178,13 +181,18 @@ public sealed class AutoPilotIndicatorForm : Form
                 // A lock forced by the host overrides a saved unlocked state.
                 LockPosition = bool.Parse(IniFiles.ReadInstrumentIni(StringLookup.cm(-1057018163), StringLookup.cm(-1057018344))) || InstrumentSettings.lockInstrument;
             }
-            else { LockPosition = false; }
+            else { LockPosition = InstrumentSettings.lockInstrument; }
             LockPositionItem.Checked = LockPosition;
 
             if (IniFiles.ReadInstrumentIni(StringLookup.cm(-1057018359), StringLookup.cm(-1057018318)) != null)
             {
                 ScaleFactor = double.Parse(IniFiles.ReadInstrumentIni(StringLookup.cm(-1057018359), StringLookup.cm(-1057018318)));
             }
+        }
+        else
+        {
+            LockPosition = InstrumentSettings.lockInstrument;
+            LockPositionItem.Checked = LockPosition;
         }
         // This always runs, so without saved settings the form still gets the factor 1 size of
         // 280x80.

@@ -106,9 +106,27 @@ public class JobTests : IDisposable
         Assert.Equal("0", Saved(Position, X));
     }
 
+    static string Xdotool(string args)
+    {
+        Process xdotool = Process.Start(new ProcessStartInfo("xdotool", args) { UseShellExecute = false, RedirectStandardOutput = true });
+        string output = xdotool.StandardOutput.ReadToEnd();
+        xdotool.WaitForExit();
+        return output;
+    }
+
+    // The place and size of the window under the pointer at 400,240.
+    static string Under() => Xdotool("getwindowgeometry --shell " + Xdotool("mousemove 400 240 getmouselocation --shell").Split('\n')[3].Substring(7));
+
     [Fact]
     public void HostPanelStartUsesItsSettingsFileAndLock()
     {
+        // A host lock holds on a first start, with nothing saved yet.
+        InstrumentSettings.lockInstrument = true;
+        File.Delete(ApplicationSettings.iniPathInstrument);
+        Start();
+        Wheel();
+        Assert.Equal(new Size(280, 80), form.Size);
+
         string exe = typeof(AutoPilotIndicatorForm).Assembly.Location;
         ApplicationSettings.iniPathInstrument = Path.GetDirectoryName(exe) + Path.DirectorySeparatorChar +
             StringLookup.cm(-1057018210) + "Panel" + StringLookup.cm(-1057018228) + "7" + StringLookup.cm(-1057018204);
@@ -119,14 +137,11 @@ public class JobTests : IDisposable
         Process host = Process.Start(new ProcessStartInfo("mono", "\"" + exe + "\" Panel 7 true true 100 none false 0 0 0 0") { UseShellExecute = false });
         try
         {
-            // Only an instrument placed from the host's file is under the pointer; a key then saves.
-            for (int i = 0; i < 30 && Saved(Zoom, Scale) == null; i++)
-            {
-                Process.Start(new ProcessStartInfo("xdotool", "mousemove 400 240 click 1 key KP_Add") { UseShellExecute = false }).WaitForExit();
-                Thread.Sleep(500);
-            }
-            Assert.Equal("1.0075", Saved(Zoom, Scale));
-            Assert.Equal("True", Saved(Position, Locked));
+            // Only an instrument placed from the host's file is at 300,200; locked, wheel and keys leave its size.
+            for (int i = 0; i < 30 && !Under().Contains("X=300\nY=200\n"); i++) Thread.Sleep(500);
+            Xdotool("click 1 click 4 key KP_Add");
+            Thread.Sleep(1000);
+            Assert.Contains("X=300\nY=200\nWIDTH=280\nHEIGHT=80\n", Under());
         }
         finally
         {
