@@ -37,7 +37,7 @@ public sealed class AutoPilotIndicatorForm : Form
     bool ILSNight;
     IContainer components;
     IndicatorWidget AP_Widget;
-    ContextMenuStrip ContextMenu;
+    ContextMenuStrip contextMenuStrip1;
     ToolStripMenuItem LockPositionItem;
     ToolStripMenuItem hideBezelItem;
     ToolStripSeparator toolStripSeparator1;
@@ -601,7 +601,7 @@ public sealed class AutoPilotIndicatorForm : Form
         components = new Container();
         ComponentResourceManager resources = new ComponentResourceManager(typeof(AutoPilotIndicatorForm));
         AP_Widget = new IndicatorWidget();
-        ContextMenu = new ContextMenuStrip(components);
+        contextMenuStrip1 = new ContextMenuStrip(components);
         LockPositionItem = new ToolStripMenuItem();
         hideBezelItem = new ToolStripMenuItem();
         toolStripSeparator1 = new ToolStripSeparator();
@@ -610,13 +610,13 @@ public sealed class AutoPilotIndicatorForm : Form
         Quit = new ToolStripMenuItem();
         EnviroAutoPilotReadTimer = new Timer(components);
         AB_timer = new Timer(components);
-        ContextMenu.SuspendLayout();
+        contextMenuStrip1.SuspendLayout();
         SuspendLayout();
         // 
         // AP_Widget
         // 
         AP_Widget.AutoValidate = AutoValidate.EnablePreventFocusChange;
-        AP_Widget.ContextMenuStrip = ContextMenu;
+        AP_Widget.ContextMenuStrip = contextMenuStrip1;
         AP_Widget.Cursor = Cursors.Default;
         AP_Widget.HideFocusRectangle = true;
         AP_Widget.InstrumentationStream = resources.GetString(StringLookup.cm(-1057018639));
@@ -633,16 +633,16 @@ public sealed class AutoPilotIndicatorForm : Form
         // 
         // contextMenuStrip1
         // 
-        ContextMenu.Font = new Font(StringLookup.cm(-1057018820), 9F);
-        ContextMenu.Items.AddRange(new ToolStripItem[] {
+        contextMenuStrip1.Font = new Font(StringLookup.cm(-1057018820), 9F);
+        contextMenuStrip1.Items.AddRange(new ToolStripItem[] {
         LockPositionItem,
         hideBezelItem,
         toolStripSeparator1,
         ZoomResetItem,
         toolStripSeparator2,
         Quit});
-        ContextMenu.Name = StringLookup.cm(-1057018835);
-        ContextMenu.Size = new Size(186, 104);
+        contextMenuStrip1.Name = StringLookup.cm(-1057018835);
+        contextMenuStrip1.Size = new Size(186, 104);
         // 
         // LockPositionItem
         // 
@@ -726,7 +726,7 @@ public sealed class AutoPilotIndicatorForm : Form
         KeyDown += new KeyEventHandler(this.AutoPilotIndicatorForm_KeyDown);
         MouseDown += new MouseEventHandler(AutoPilotIndicatorForm_MouseDown);
         MouseUp += new MouseEventHandler(AutoPilotIndicatorForm_MouseUp);
-        ContextMenu.ResumeLayout(false);
+        contextMenuStrip1.ResumeLayout(false);
         ResumeLayout(false);
     }
 }
