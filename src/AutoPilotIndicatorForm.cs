@@ -96,7 +96,7 @@ public sealed class AutoPilotIndicatorForm : Form
     /// </summary>
     private void ResizeWindow(double _SF)
     {
-        Size = new Size((int)Math.Round((280 * _SF)), (int)Math.Round((80 * _SF)));
+        Size = new Size((int)Math.Round(280 * _SF), (int)Math.Round(80 * _SF));
         AP_Widget.Size = Size;
         AP_Widget.ZoomScale = _SF;
     }
@@ -107,8 +107,7 @@ public sealed class AutoPilotIndicatorForm : Form
         {
             // One wheel notch has a Delta of 120, giving 120 / 1000 / 16 = 0.0075, the same step
             // as the +/- keys.
-            double _Change = (double)e.Delta / 1000d / 16d;
-            ScaleFactor += _Change;
+            ScaleFactor += e.Delta / 1000d / 16d;
             ResizeWindow(ScaleFactor);
             // Saves the new scale and position right away.
             SetupGauge();
@@ -286,8 +285,7 @@ public sealed class AutoPilotIndicatorForm : Form
 
     private string SensorReadDisplay(double incoming)
     {
-        string readOut = incoming.ToString();
-        return readOut;
+        return incoming.ToString();
     }
 
     private void AutoPilotIndicatorForm_MouseUp(object sender, MouseEventArgs e)
@@ -406,11 +404,11 @@ public sealed class AutoPilotIndicatorForm : Form
             ProcessDataGridFlightActions((AcfSystemsData.data.Battery1PowerOn > 0 || AcfSystemsData.data.Battery2PowerOn > 0));
             if (ProcessData)
             {
-                AP_status.Value = (double)AutoPilotData.data.FlightDirectorMode;
-                ALT_status.Value = (double)AutoPilotData.data.AltitudeHold;
-                YD_status.Value = (double)AutoPilotData.data.FlightDirectorMode;
-                HDG_status.Value = (double)AutoPilotData.data.HeadingHold;
-                GS_status.Value = (double)AutoPilotData.data.GlideSlopeHold;
+                AP_status.Value = AutoPilotData.data.FlightDirectorMode;
+                ALT_status.Value = AutoPilotData.data.AltitudeHold;
+                YD_status.Value = AutoPilotData.data.FlightDirectorMode;
+                HDG_status.Value = AutoPilotData.data.HeadingHold;
+                GS_status.Value = AutoPilotData.data.GlideSlopeHold;
                 TOGA_status.Value = AutoPilotData.data.TOGAHoldB58;
                 // SRCPilot below 2 routes the NAV/APR/BC light to AB1, otherwise to AB2.
                 // Precedence is NAV alone, then NAV with approach, then any back course. Approach
