@@ -94,11 +94,11 @@ public sealed class AutoPilotIndicatorForm : Form
     /// The base size is 280x80 at factor 1. For example, 1.25 gives 350x100. The widget is sized to
     /// match the form and zoomed by the same factor.
     /// </summary>
-    private void ResizeWindow(double _SF)
+    private void ResizeWindow(double _ScaleFactor)
     {
-        Size = new Size((int)Math.Round(280 * _SF), (int)Math.Round(80 * _SF));
+        Size = new Size((int)Math.Round(280 * _ScaleFactor), (int)Math.Round(80 * _ScaleFactor));
         AP_Widget.Size = Size;
-        AP_Widget.ZoomScale = _SF;
+        AP_Widget.ZoomScale = _ScaleFactor;
     }
 
     private void AutoPilotIndicatorForm_MouseWheel(object sender, MouseEventArgs e)
@@ -385,7 +385,7 @@ public sealed class AutoPilotIndicatorForm : Form
         EnviroAutoPilotReadTimer.Enabled = true;
 
         AB_timer.Enabled = true;
-        ProcessDataGridFlightActions(false);
+        SetProcessData(false);
     }
 
     private void AutoPilotTimer_Tick(object sender, EventArgs e)
@@ -401,7 +401,7 @@ public sealed class AutoPilotIndicatorForm : Form
             HSIData.read();
             // The lights work only while either battery reports power. Otherwise every tick clears
             // all sliders.
-            ProcessDataGridFlightActions((AcfSystemsData.data.Battery1PowerOn > 0 || AcfSystemsData.data.Battery2PowerOn > 0));
+            SetProcessData(AcfSystemsData.data.Battery1PowerOn > 0 || AcfSystemsData.data.Battery2PowerOn > 0);
             if (ProcessData)
             {
                 AP_status.Value = AutoPilotData.data.FlightDirectorMode;
@@ -527,7 +527,7 @@ public sealed class AutoPilotIndicatorForm : Form
     /// <summary>
     /// The clear runs on every call with false, before the flag is stored.
     /// </summary>
-    void ProcessDataGridFlightActions(bool _Process)
+    void SetProcessData(bool _Process)
     {
         if (!_Process)
         {
